@@ -84,9 +84,9 @@ public class Play : MonoBehaviour {
         while (Point == 0)
         {
             AlphaColor = ZIGZAG.GetComponent<Text>().color.a;
-            // The loop ends once ZIGZAG's alpha leaves the open range (0,1); if it already starts
-            // at 1 or 0, no fade happens and play begins at once.
-            if (AlphaColor < 1 && AlphaColor > 0)
+            // The loop ends once ZIGZAG's alpha falls to 0 or below; an opaque title (alpha 1)
+            // takes the whole fade.
+            if (AlphaColor <= 1 && AlphaColor > 0)
             {
                 AlphaColor = AlphaColor - 0.1f;
 
