@@ -55,11 +55,11 @@ public static class Scene0
         var control = player.AddComponent<PlayerControl>();
         control.Music = music;
         control.SoundGameOver = new AudioClip { name = "Game Over" };
-        var gameOver = Add<Image>("Game Over", canvas).gameObject;
-        gameOver.AddComponent<GameOverTap>().RateGameLink = "https://example.com/rate";
-        control.GameOverElements = new[] { scoreGame.gameObject, gameOver, Hidden("Retry", canvas), Hidden("Rate", canvas), Hidden("Score", canvas), Hidden("Best", canvas) };
-        gameOver.GetComponent<Image>().color = new Color(1, 1, 1, 0);
-        gameOver.SetActive(false);
+        var gameOver = Add<Image>("Game Over", canvas);
+        gameOver.color = new Color(1, 1, 1, 0);
+        gameOver.gameObject.AddComponent<GameOverTap>().RateGameLink = "https://example.com/rate";
+        gameOver.gameObject.SetActive(false);
+        control.GameOverElements = new[] { scoreGame.gameObject, gameOver.gameObject, Hidden("Retry", canvas), Hidden("Rate", canvas), Hidden("Score", canvas), Hidden("Best", canvas) };
     }
 
     static GameObject Make(string name, GameObject parent = null)
