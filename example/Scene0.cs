@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// Lays out scene 0 in code, as the scene file would: every object that the scripts find by name,
@@ -16,14 +17,14 @@ public static class Scene0
         scoreGame.color = new Color(1, 1, 1, 0);
         var music = Make("Music");
         music.AddComponent<AudioSource>();
-        music.AddComponent<ActiveMusic>().Music = Clips("Music");
+        music.AddComponent<ActiveMusic>().Music = Four<AudioClip>("Music");
         music.SetActive(false);
 
         var panel = Make("Canvas Panel Start", canvas);
         var play = Add<Image>("Play", panel).gameObject.AddComponent<Play>();
         play.Music = music;
         play.ScoreInLevels = new float[] { 100, 300, 600 };
-        play.NumLevel = Sprites("Number");
+        play.NumLevel = Four<Sprite>("Number");
         foreach (var name in new[] { "Zigzag", "Score Best" })
             Add<Text>(name, panel);
         foreach (var name in new[] { "Sound", "Exit", "Number Level", "Line Up", "Level Max" })
@@ -37,7 +38,7 @@ public static class Scene0
 
         var rooms = Make("allRooms");
         var levels = GameObject.Find("Level Max").AddComponent<LevelsOther>();
-        levels.Lvl = Sprites("Level");
+        levels.Lvl = Four<Sprite>("Level");
         levels.Rooms_1and3 = RoomSet("Rooms 1and3", "A", 13, rooms);
         levels.Rooms_2and4 = RoomSet("Rooms 2and4", "B", 24, rooms);
         levels.Fon = Add<SpriteRenderer>("Fon", null);
@@ -83,14 +84,10 @@ public static class Scene0
         return text.gameObject;
     }
 
-    static Sprite[] Sprites(string name)
+    /// <summary>Four blank placeholders, one a level, named "name 1" to "name 4".</summary>
+    static T[] Four<T>(string name) where T : Object, new()
     {
-        return new[] { 1, 2, 3, 4 }.Select(n => new Sprite { name = name + " " + n }).ToArray();
-    }
-
-    static AudioClip[] Clips(string name)
-    {
-        return new[] { 1, 2, 3, 4 }.Select(n => new AudioClip { name = name + " " + n }).ToArray();
+        return new[] { 1, 2, 3, 4 }.Select(n => new T { name = name + " " + n }).ToArray();
     }
 
     /// <summary>A set of three inactive rooms with its own save key, inactive until LevelsOther picks it.</summary>
