@@ -19,20 +19,18 @@ public class PlayerControl : MonoBehaviour {
         PlayerPrefs.SetInt("ThisLvl", ThisLvl);
 	}
     /// <summary>
-    /// Runs every physics step the player stays in a trigger, so the ad calls repeat; NoLoop keeps
-    /// the game-over work to once.
+    /// Runs every physics step the player stays in a trigger; NoLoop keeps the game-over work,
+    /// its ad included, to once.
     /// </summary>
     public IEnumerator OnTriggerStay(Collider other)
     {
-        AdmobAd.Instance().ShowInterstitialAd();
-        AdmobAd.Instance().LoadInterstitialAd(true);
-
-
         if (!NoLoop)
         {
             if (other.gameObject.tag == "GameOver")
             {
                 NoLoop = true;
+                AdmobAd.Instance().ShowInterstitialAd();
+                AdmobAd.Instance().LoadInterstitialAd(true);
                 int ScoreSave = 0, BestScoreSave = 0;
                 ScoreSave = (int)GameObject.Find("Tap").GetComponent<PlayerDoing>().ScoreTrans;
                 BestScoreSave = PlayerPrefs.GetInt("BestScore" + ThisLvl);

@@ -157,7 +157,7 @@ public class JobTests : SceneTest
         Assert.Equal(score.ToString(), Get<Text>("Best").text);
         Assert.Equal(1f, Get<Image>("Game Over").color.a, 3);
         Assert.Equal(0f, Get<Text>("Score Game").color.a, 3);
-        Assert.True(AdmobAd.Instance().Shown > 0);
+        Assert.Equal(1, AdmobAd.Instance().Shown);
         var frozen = Doing.ScoreTrans;
         Engine.Step();
         Assert.Equal(frozen, Doing.ScoreTrans);
