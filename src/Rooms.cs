@@ -18,11 +18,11 @@ public class Rooms : MonoBehaviour {
 	}
     public void Search()
     {
-        // The saved index runs past the end, so it wraps back to 0; with three prefabs the order
-        // goes 0,1,2,then 3 resets to 0.
+        // The saved index runs past the end, so it wraps back to 0 and saves 1 as the next; with
+        // three prefabs the order goes 0,1,2,0,1,2.
         if (Rooms_1.Length <= Room_Naw)
         {
-            PlayerPrefs.SetInt(Room_Naw_Save.ToString(), 0);
+            PlayerPrefs.SetInt(Room_Naw_Save.ToString(), 1);
             Room_Naw = 0;
         }
         else

@@ -60,6 +60,6 @@ public class RuleTests : SceneTest
         PlayerPrefs.SetInt("13", 3);
         Host.Open();
         Assert.NotNull(GameObject.Find("Room A1"));
-        Assert.Equal(0, PlayerPrefs.GetInt("13"));
+        Assert.Equal(1, PlayerPrefs.GetInt("13"));
     }
 }
