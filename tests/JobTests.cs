@@ -40,7 +40,7 @@ public class JobTests : SceneTest
     [InlineData(50, 1, 0.5f)]
     [InlineData(150, 2, 0.25f)]
     [InlineData(700, 4, 1f)]
-    public void J1_StartScreenShowsBestLevelsUnlockedAndProgress(int scoreAll, int maxLvl, float fill)
+    public void StartScreenShowsBestLevelsUnlockedAndProgress(int scoreAll, int maxLvl, float fill)
     {
         PlayerPrefs.SetInt("ScoreAll", scoreAll);
         PlayerPrefs.SetInt("BestScore1", 42);
@@ -56,7 +56,7 @@ public class JobTests : SceneTest
     [InlineData(2, "157,0,167", "157,0,187", "157,0,197", 3.77f)]
     [InlineData(3, "0,157,27", "0,187,37", "0,217,27", 2.77f)]
     [InlineData(4, "255,137,0", "255,107,0", "255,77,0", 5.77f)]
-    public void J2_LevelKeepsItsRoomSetAndTints(int level, string fon, string player, string light, float intensity)
+    public void LevelKeepsItsRoomSetAndTints(int level, string fon, string player, string light, float intensity)
     {
         PlayerPrefs.SetInt("ThisLvl", level);
         Host.Open();
@@ -70,7 +70,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J3_EachLoadShowsTheNextRoomAndDestroysTheOthersOnePerStep()
+    public void EachLoadShowsTheNextRoomAndDestroysTheOthersOnePerStep()
     {
         Host.Open();
         var rooms = GameObject.Find("Rooms 1and3").GetComponent<Rooms>().Rooms_1;
@@ -85,7 +85,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J4_TapToPlayFadesTheMenuOutAndStartsTheRun()
+    public void TapToPlayFadesTheMenuOutAndStartsTheRun()
     {
         Host.Open();
         Run("play");
@@ -100,7 +100,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J5_TheLevelsMusicPlays()
+    public void TheLevelsMusicPlays()
     {
         PlayerPrefs.SetInt("ThisLvl", 3);
         Host.Open();
@@ -111,7 +111,7 @@ public class JobTests : SceneTest
     [Theory]
     [InlineData(1, 0.097f)]
     [InlineData(3, 0.107f)]
-    public void J6_RunSlidesThePlayerInScrollsAndScoresByTheLevelsSpeed(int level, float speed)
+    public void RunSlidesThePlayerInScrollsAndScoresByTheLevelsSpeed(int level, float speed)
     {
         PlayerPrefs.SetInt("ThisLvl", level);
         Host.Open();
@@ -126,7 +126,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J7_TapClicksAndSwapsTheRoomsBetweenLeftAndDown()
+    public void TapClicksAndSwapsTheRoomsBetweenLeftAndDown()
     {
         Host.Open();
         Run("play", "wait 1", "tap");
@@ -142,7 +142,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J8_WallEndsTheRunSavesTheScoreAndShowsGameOver()
+    public void WallEndsTheRunSavesTheScoreAndShowsGameOver()
     {
         Host.Open();
         GameOver();
@@ -164,7 +164,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J9_RetryFadesToBlackAndReloadsWithTheNewBestAndLevel()
+    public void RetryFadesToBlackAndReloadsWithTheNewBestAndLevel()
     {
         PlayerPrefs.SetInt("ScoreAll", 95);
         Host.Open();
@@ -183,7 +183,7 @@ public class JobTests : SceneTest
     [Theory]
     [InlineData(1, 2)]
     [InlineData(3, 1)]
-    public void J10_NextLevelPicksTheNextUnlockedLevelAndReloadsInItsLook(int level, int next)
+    public void NextLevelPicksTheNextUnlockedLevelAndReloadsInItsLook(int level, int next)
     {
         PlayerPrefs.SetInt("ScoreAll", 350);
         PlayerPrefs.SetInt("ThisLvl", level);
@@ -196,7 +196,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J11_SoundButtonFlipsTheSettingAndAReloadKeepsIt()
+    public void SoundButtonFlipsTheSettingAndAReloadKeepsIt()
     {
         Host.Open();
         Run("sound");
@@ -211,7 +211,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J12_ExitQuitsTheGame()
+    public void ExitQuitsTheGame()
     {
         Host.Open();
         Run("exit");
@@ -219,7 +219,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J13_RateOpensTheRateLink()
+    public void RateOpensTheRateLink()
     {
         Host.Open();
         GameOver();
