@@ -6,7 +6,7 @@ public class PlayerDoing : MonoBehaviour {
     GameObject Rooms;
     float Speed;
     GameObject PlayerObj, Text_ScoreGame;
-    bool OnePlayer, DontJobs, TransformGo;
+    bool PlayerInPlace, Ready, MovingDown;
     public float ScoreTrans = 0;
     public AudioClip Click;
 
@@ -30,22 +30,22 @@ public class PlayerDoing : MonoBehaviour {
 
         // Score and taps are ignored for the first 0.57 seconds.
         yield return new WaitForSeconds(0.57f);
-        DontJobs = true;
+        Ready = true;
     }
     public void FixedUpdate()
     {
         // The player first slides left until x reaches 0, at Speed per physics step.
-        if (OnePlayer == false)
+        if (PlayerInPlace == false)
         {
             if (PlayerObj.transform.position.x > 0)
             {
                 PlayerObj.transform.position = new Vector3(PlayerObj.transform.position.x - Speed, PlayerObj.transform.position.y, PlayerObj.transform.position.z);
             }
             else
-                OnePlayer = true;
+                PlayerInPlace = true;
         }
-        // TransformGo swaps the room motion between moving down and moving left.
-        if (TransformGo)//при ударении и подъёме
+        // MovingDown picks the room motion: down when set, else left.
+        if (MovingDown)//при ударении и подъёме
         {
             Rooms.transform.position = new Vector3(Rooms.transform.position.x, Rooms.transform.position.y - Speed, Rooms.transform.position.z);
         }
@@ -53,7 +53,7 @@ public class PlayerDoing : MonoBehaviour {
         {
             Rooms.transform.position = new Vector3(Rooms.transform.position.x - Speed, Rooms.transform.position.y, Rooms.transform.position.z);
         }
-        if (DontJobs)
+        if (Ready)
         {
             // The score grows by Speed each physics step, so faster levels score faster; about 10
             // steps per point at 0.097.
@@ -64,13 +64,13 @@ public class PlayerDoing : MonoBehaviour {
 
     public void OnMouseDown()
     {
-        if (DontJobs)
+        if (Ready)
         {
             this.GetComponent<AudioSource>().PlayOneShot(Click);
-            if (TransformGo == true)
-                TransformGo = false;
+            if (MovingDown == true)
+                MovingDown = false;
             else
-                TransformGo = true;
+                MovingDown = true;
         }
     }
 }
