@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class Rooms : MonoBehaviour {
     public GameObject[] Rooms_1;
-    int Room_Naw, RoomInSave;
+    int Room_Naw;
     public int Room_Naw_Save;
-    bool GamaDestroy;
+    bool Destroying;
     int LengthMax, LengthNaw;
 	void Start () {
         LengthMax = Rooms_1.Length;// сколько префабов
@@ -27,12 +27,10 @@ public class Rooms : MonoBehaviour {
         }
         else
         {
-            RoomInSave = Room_Naw;
-            RoomInSave++;
-            PlayerPrefs.SetInt(Room_Naw_Save.ToString(), RoomInSave);
+            PlayerPrefs.SetInt(Room_Naw_Save.ToString(), Room_Naw + 1);
         }
         Rooms_1[Room_Naw].SetActive(true);
-        GamaDestroy = true;
+        Destroying = true;
     }
 
     /// <summary>
@@ -40,7 +38,7 @@ public class Rooms : MonoBehaviour {
     /// </summary>
     public void FixedUpdate()
     {
-        if (GamaDestroy)
+        if (Destroying)
         {
             if (LengthNaw < LengthMax)
             {
@@ -49,7 +47,7 @@ public class Rooms : MonoBehaviour {
                 LengthNaw++;
             }
             else
-                GamaDestroy = false;
+                Destroying = false;
         }
     }
 }
