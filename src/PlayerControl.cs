@@ -52,7 +52,7 @@ public class PlayerControl : MonoBehaviour {
                 // The last two elements must carry Text: run score, then best.
                 GameOverElements[GameOverElements.Length - 2].GetComponent<Text>().text = ScoreSave.ToString();
                 GameOverElements[GameOverElements.Length - 1].GetComponent<Text>().text = BestScoreSave.ToString();
-                int Point = 0, Objects = 0;
+                int Point = 0, Index = 0;
                 float ColorA = 0;
                 // First pass turns on every element; ColorA doubles as the index here and is reset
                 // to 0 as the alpha.
@@ -76,14 +76,14 @@ public class PlayerControl : MonoBehaviour {
                     if (ColorA < 1)
                     {
                         ColorA += 0.05f;
-                        for (Objects = 0; Objects < GameOverElements.Length; Objects++)
+                        for (Index = 0; Index < GameOverElements.Length; Index++)
                         {
-                            if (Objects == 0)
-                                GameOverElements[Objects].GetComponent<Text>().color = new Color(GameOverElements[Objects].GetComponent<Text>().color.r, GameOverElements[Objects].GetComponent<Text>().color.g, GameOverElements[Objects].GetComponent<Text>().color.b, 1 - ColorA);
-                            else if (Objects == 1)
-                                GameOverElements[Objects].GetComponent<Image>().color = new Color(GameOverElements[Objects].GetComponent<Image>().color.r, GameOverElements[Objects].GetComponent<Image>().color.g, GameOverElements[Objects].GetComponent<Image>().color.b, ColorA);
+                            if (Index == 0)
+                                GameOverElements[Index].GetComponent<Text>().color = new Color(GameOverElements[Index].GetComponent<Text>().color.r, GameOverElements[Index].GetComponent<Text>().color.g, GameOverElements[Index].GetComponent<Text>().color.b, 1 - ColorA);
+                            else if (Index == 1)
+                                GameOverElements[Index].GetComponent<Image>().color = new Color(GameOverElements[Index].GetComponent<Image>().color.r, GameOverElements[Index].GetComponent<Image>().color.g, GameOverElements[Index].GetComponent<Image>().color.b, ColorA);
                             else
-                                GameOverElements[Objects].GetComponent<Text>().color = new Color(GameOverElements[Objects].GetComponent<Text>().color.r, GameOverElements[Objects].GetComponent<Text>().color.g, GameOverElements[Objects].GetComponent<Text>().color.b, ColorA);
+                                GameOverElements[Index].GetComponent<Text>().color = new Color(GameOverElements[Index].GetComponent<Text>().color.r, GameOverElements[Index].GetComponent<Text>().color.g, GameOverElements[Index].GetComponent<Text>().color.b, ColorA);
                         }
                         yield return new WaitForSeconds(0.007f);
                     }
